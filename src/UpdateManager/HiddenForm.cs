@@ -737,6 +737,9 @@ namespace UpdateManager
             if (disposing && (components != null))
             {
                 components.Dispose();
+                // Under Mono the NotifyIcon does not join components; left to its finalizer, it
+                // would remove itself from the tray after the display has closed.
+                notifyIcon.Dispose();
             }
             // The two owned forms are disposed here, since they are not held in components.
             if (_moduleListForm != null && !_moduleListForm.IsDisposed)

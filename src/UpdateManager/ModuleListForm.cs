@@ -563,6 +563,17 @@ namespace UpdateManager
 			}
 		}
 
+		/// <summary>
+		/// The Status cell holds an Icon; it is painted as a bitmap.
+		/// </summary>
+		private void gdvModuleList_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
+		{
+			if (e.Value is Icon)
+			{
+				e.Value						= ((Icon)e.Value).ToBitmap();
+			}
+		}
+
 		private void AnimationInProgress()
 		{
 			try
@@ -681,6 +692,7 @@ namespace UpdateManager
 			this.gdvModuleList.TabIndex = 2;
 			this.gdvModuleList.RowPostPaint += new System.Windows.Forms.DataGridViewRowPostPaintEventHandler(this.gdvModuleList_RowPostPaint);
 			this.gdvModuleList.SelectionChanged += new System.EventHandler(this.gdvModuleList_SelectionChanged);
+			this.gdvModuleList.CellFormatting += new System.Windows.Forms.DataGridViewCellFormattingEventHandler(this.gdvModuleList_CellFormatting);
 			// 
 			// Status
 			// 

@@ -1,0 +1,11 @@
+using System;
+
+namespace com.pelnotia.Update
+{
+    /// <summary>
+    /// Arguments of DownloadEventHandler.
+    /// </summary>
+    public class DownloadEventArgs : EventArgs
+    {
+    }
+}
