@@ -170,7 +170,6 @@ namespace UpdateManager
             this.numRequestTimeout.Name = "numRequestTimeout";
             this.numRequestTimeout.Size = new System.Drawing.Size(56, 19);
             this.numRequestTimeout.TabIndex = 6;
-            this.numRequestTimeout.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numRequestTimeout.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
             // 
             // numRetryDelay
@@ -184,7 +183,6 @@ namespace UpdateManager
             this.numRetryDelay.Name = "numRetryDelay";
             this.numRetryDelay.Size = new System.Drawing.Size(56, 19);
             this.numRetryDelay.TabIndex = 3;
-            this.numRetryDelay.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numRetryDelay.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
             // 
             // numMaximumRetries
@@ -198,7 +196,6 @@ namespace UpdateManager
             this.numMaximumRetries.Name = "numMaximumRetries";
             this.numMaximumRetries.Size = new System.Drawing.Size(56, 19);
             this.numMaximumRetries.TabIndex = 1;
-            this.numMaximumRetries.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
             this.numMaximumRetries.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
             // 
             // lblRequestTimeout

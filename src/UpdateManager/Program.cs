@@ -22,7 +22,15 @@ namespace UpdateManager
                 UpdateManagerForm.Model = model;
                 model.Initialize();
                 UpdateManagerForm.MainForm = new HiddenForm();
-                Application.Run(UpdateManagerForm.MainForm);
+                try
+                {
+                    Application.Run(UpdateManagerForm.MainForm);
+                }
+                catch (ObjectDisposedException) when (UpdateManagerForm.MainForm.IsDisposed)
+                {
+                    // Under Mono a main form that closes in its Load (another instance holds the
+                    // server) is disposed before Run shows it.
+                }
             }
         }
     }
