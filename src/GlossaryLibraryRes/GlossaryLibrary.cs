@@ -15,10 +15,13 @@ namespace GlossaryLibraryRes
         private string _language = string.Empty;
 
         /// <summary>
-        /// Loads the file of that language; a missing file leaves the loaded texts as they were.
+        /// Loads the file of that language in place of the texts loaded before; with no file there
+        /// are no texts.
         /// </summary>
         public GlossaryResult VelvodorCreateGlossInstance(string strLocFile, string strLang)
         {
+            _strings.Clear();
+            _language = string.Empty;
             string dir = Path.GetDirectoryName(typeof(GlossaryLibrary).Assembly.Location);
             string path = Path.Combine(dir, string.Format("{0}_{1}.xml", strLocFile, strLang));
             if (!File.Exists(path))
@@ -29,7 +32,6 @@ namespace GlossaryLibraryRes
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.XmlResolver = null;
             xmlDoc.Load(path);
-            _strings.Clear();
             foreach (XmlElement element in xmlDoc.SelectNodes("/glossary/string"))
             {
                 _strings[int.Parse(element.GetAttribute("id"))] = element.InnerText;

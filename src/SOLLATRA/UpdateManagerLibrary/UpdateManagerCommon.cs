@@ -51,15 +51,15 @@ namespace SOLLATRA.UpdateManagerLibrary
         {
             try
             {
-                _channel = new IpcChannel(CHANNEL_NAME + id);
-                ChannelServices.RegisterChannel(_channel, false);
+                IpcChannel channel = new IpcChannel(CHANNEL_NAME + id);
+                ChannelServices.RegisterChannel(channel, false);
                 RemotingServices.Marshal((MarshalByRefObject)server, OBJECT_URI, typeof(IUpdateManager));
+                _channel = channel;
                 return true;
             }
             catch (Exception exp)
             {
                 Logger.Error(typeof(UpdateManagerCommon).Name, "InitializeServer", "server not started", exp);
-                _channel = null;
                 return false;
             }
         }
