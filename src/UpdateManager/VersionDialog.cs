@@ -19,7 +19,7 @@ namespace UpdateManager
 
             this.Text = ManagerMode.Title;
             this.lblVersion.Text = ManagerMode.Title + Environment.NewLine
-                + string.Format(Glossary.GetString(20008), Application.ProductVersion);
+                + string.Format(Glossary.GetString(20008), typeof(VersionDialog).Assembly.GetName().Version);
             this.btnOK.Text = Glossary.GetString(20001);
         }
 

@@ -27,8 +27,26 @@ namespace SOLLATRA.UpdateManagerLibrary
         private Process _process;
         private bool _disposed;
 
-        public event StatusChangedEventHandler StatusChanged;
-        public event InProgressEventHandler InProgress;
+        private StatusChangedEventHandler _statusChanged;
+        private InProgressEventHandler _inProgress;
+        private readonly object _saveLock = new object();
+
+        /// <summary>
+        /// A handler already subscribed is not added twice, since a download that already runs
+        /// is not started again.
+        /// </summary>
+        public event StatusChangedEventHandler StatusChanged
+        {
+            add { _statusChanged -= value; _statusChanged += value; }
+            remove { _statusChanged -= value; }
+        }
+
+        public event InProgressEventHandler InProgress
+        {
+            add { _inProgress -= value; _inProgress += value; }
+            remove { _inProgress -= value; }
+        }
+
         public event UpdateBeginEventHandler UpdateBegin;
         public event UpdateEndEventHandler UpdateEnd;
 
@@ -204,14 +222,24 @@ namespace SOLLATRA.UpdateManagerLibrary
             {
                 root.AppendChild(xmlDoc.CreateElement(values[i, 0])).InnerText = values[i, 1];
             }
-            xmlDoc.Save(Path.Combine(dir, MODULE_FILE_NAME));
+            // The downloader's thread saves on each status change too.
+            lock (_saveLock)
+            {
+                xmlDoc.Save(Path.Combine(dir, MODULE_FILE_NAME));
+            }
         }
 
         /// <summary>
-        /// Downloads the file into the module's folder, carrying on from what is already there.
+        /// Downloads the file into the module's folder, carrying on from what is already there. A
+        /// download that already runs goes on, and the new downloader is dropped.
         /// </summary>
         public void BeginDownload(Downloader downloader)
         {
+            if (_downloader != null)
+            {
+                downloader.Dispose();
+                return;
+            }
             _downloader = downloader;
             downloader.URI = _uri;
             downloader.Path = FilePath;
@@ -346,9 +374,10 @@ namespace SOLLATRA.UpdateManagerLibrary
             }
             Save(DirPath);
 
-            if (StatusChanged != null)
+            StatusChangedEventHandler statusChanged = _statusChanged;
+            if (statusChanged != null)
             {
-                StatusChanged(this, Status, failCount, end);
+                statusChanged(this, Status, failCount, end);
             }
         }
 
@@ -360,9 +389,10 @@ namespace SOLLATRA.UpdateManagerLibrary
             if (progress != Progress && !_disposed)
             {
                 Progress = progress;
-                if (InProgress != null)
+                InProgressEventHandler inProgress = _inProgress;
+                if (inProgress != null)
                 {
-                    InProgress(this, progress, curSize, totalSize);
+                    inProgress(this, progress, curSize, totalSize);
                 }
             }
         }
