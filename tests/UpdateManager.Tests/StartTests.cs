@@ -1,7 +1,11 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
 using System.Text;
 using System.Threading;
+using System.Windows.Forms;
 using SOLLATRA.UpdateManagerLibrary;
 using Xunit;
 
@@ -60,6 +64,98 @@ namespace UpdateManager.Tests
             Assert.Equal(ModuleStatus.Completed, ModuleInformation.Load(moduleDir).Status);
             Assert.Equal(package, File.ReadAllBytes(Path.Combine(moduleDir, "Package.exe")));
             Directory.Delete(moduleDir, true);
+        }
+
+        [Fact]
+        public void TrayMenuShowsTheVersionAndExitEndsTheProgramMidDownload()
+        {
+            byte[] package = File.ReadAllBytes(Path.Combine(OutputDir, "SampleSoftware.exe"));
+            string hash = TestServer.Sha256(package);
+            string moduleDir = Path.Combine(UpdateManagerCommon.SoftwareUpdataBasePath, hash);
+            if (Directory.Exists(moduleDir))
+            {
+                Directory.Delete(moduleDir, true);
+            }
+            HiddenForm previous = UpdateManagerForm.MainForm;
+            bool versionShown = false;
+            using (TestServer server = new TestServer())
+            {
+                server.ChunkDelay = 1000;
+                server.Files["/Package.exe"] = package;
+                server.Files["/listing.xml"] = Encoding.UTF8.GetBytes("<updates>"
+                    + TestServer.Module("Test Suite", "Test Module", "", "2.1", "software", server.Prefix + "Package.exe", package.Length, hash) + "</updates>");
+                string dir = TestServer.TempDir();
+                File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"), "[DownloadManagerOption]\nPackageName=Test Suite\nModuleName=Test Module\nVersion=2.1\n");
+                File.WriteAllText(Path.Combine(dir, "olservice.dat"), "<services><sollatra_service_info><software_update_info><url>"
+                    + server.Prefix + "listing.xml</url></software_update_info></sollatra_service_info></services>");
+
+                InFolder(dir, () =>
+                {
+                    Thread program = new Thread(() => typeof(UpdateManagerForm).Assembly.EntryPoint.Invoke(null, null));
+                    program.SetApartmentState(ApartmentState.STA);
+                    program.Start();
+                    for (int i = 0; i < 300 && server.Ranges.Count < 2; i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    HiddenForm form = UpdateManagerForm.MainForm;
+                    Assert.NotSame(previous, form);
+                    form.Invoke(new Action(() =>
+                    {
+                        ContextMenuStrip menu = (ContextMenuStrip)typeof(HiddenForm).GetField("iconMenuStrip", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+                        menu.Items[1].PerformClick();
+                        versionShown = Application.OpenForms.OfType<VersionDialog>().Single().Visible;
+                        menu.Items[3].PerformClick();
+                    }));
+                    Assert.True(program.Join(30000), "Exit did not end the program");
+                });
+            }
+            Assert.True(versionShown);
+            // The download cut off by the exit is resumed at the next start.
+            Assert.Equal(ModuleStatus.Downloading, ModuleInformation.Load(moduleDir).Status);
+            Directory.Delete(moduleDir, true);
+        }
+
+        [Fact]
+        public void TestFormChecksTheFirmwareListingThroughTheProxySetting()
+        {
+            byte[] firmware = File.ReadAllBytes(Path.Combine(OutputDir, "SampleFirmware.exe"));
+            string hash = TestServer.Sha256(firmware);
+            IWebProxy proxy = WebRequest.DefaultWebProxy;
+            using (TestServer server = new TestServer())
+            using (UpdateManagerModel model = new UpdateManagerModel())
+            {
+                server.Files["/Firmwares/firmware_update.xml"] = File.ReadAllBytes(Path.Combine(OutputDir, "firmware_update.xml"));
+                server.Files["/Firmwares/SampleFirmware.exe"] = firmware;
+                WebRequest.DefaultWebProxy = new WebProxy(server.Prefix);
+                try
+                {
+                    model.Initialize();
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                }
+                UpdateManagerForm.Model = model;
+                ManualResetEvent end = new ManualResetEvent(false);
+                model.StatusChanged += (info, status, failCount, isEnd) =>
+                {
+                    if (isEnd)
+                    {
+                        end.Set();
+                    }
+                };
+                using (TestForm form = new TestForm())
+                {
+                    form.Show();
+                    form.Controls.OfType<Button>().Single(button => button.Text == "firmware update check").PerformClick();
+                }
+                Assert.True(end.WaitOne(30000));
+                ModuleInformation firmwareModule = model.GetModuleInformation(hash);
+                Assert.True(firmwareModule.IsFirmwareUpdata);
+                Assert.Equal(ModuleStatus.Completed, firmwareModule.Status);
+                model.Delete(hash);
+            }
         }
 
         [Fact]

@@ -4,6 +4,7 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
+using System.Text;
 using System.Threading;
 using Xunit;
 
@@ -12,13 +13,13 @@ using Xunit;
 namespace UpdateManager.Tests
 {
     /// <summary>
-    /// An HttpListener on 127.0.0.1 serving byte arrays by path; it answers Range requests with 206
-    /// unless told not to, can send its bodies slowly, and keeps the Range headers it got.
+    /// A small HTTP server on 127.0.0.1 serving byte arrays by path, asked plainly or as a proxy
+    /// ("GET http://host/path"); it answers Range requests with 206 unless told not to, can send
+    /// its bodies slowly, and keeps the Range headers it got.
     /// </summary>
     internal sealed class TestServer : IDisposable
     {
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly Thread _thread;
+        private readonly TcpListener _listener = new TcpListener(IPAddress.Loopback, 0);
 
         public readonly Dictionary<string, byte[]> Files = new Dictionary<string, byte[]>();
         public readonly List<string> Ranges = new List<string>();
@@ -28,11 +29,9 @@ namespace UpdateManager.Tests
 
         public TestServer()
         {
-            Prefix = string.Format("http://127.0.0.1:{0}/", FreePort());
-            _listener.Prefixes.Add(Prefix);
             _listener.Start();
-            _thread = new Thread(Serve) { IsBackground = true };
-            _thread.Start();
+            Prefix = string.Format("http://127.0.0.1:{0}/", ((IPEndPoint)_listener.LocalEndpoint).Port);
+            new Thread(Serve) { IsBackground = true }.Start();
         }
 
         public static int FreePort()
@@ -71,69 +70,77 @@ namespace UpdateManager.Tests
 
         private void Serve()
         {
-            while (_listener.IsListening)
+            while (true)
             {
-                HttpListenerContext context;
+                TcpClient client;
                 try
                 {
-                    context = _listener.GetContext();
+                    client = _listener.AcceptTcpClient();
                 }
                 catch (Exception)
                 {
                     return;
                 }
-                try
+                new Thread(() =>
                 {
-                    Answer(context);
-                }
-                catch (Exception)
-                {
-                }
+                    try
+                    {
+                        using (client)
+                        {
+                            Answer(client.GetStream());
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }) { IsBackground = true }.Start();
             }
         }
 
-        private void Answer(HttpListenerContext context)
+        private void Answer(NetworkStream stream)
         {
-            string range = context.Request.Headers["Range"];
+            StreamReader reader = new StreamReader(stream, Encoding.ASCII);
+            string path = new Uri(new Uri(Prefix), reader.ReadLine().Split(' ')[1]).AbsolutePath;
+            string range = null;
+            for (string line = reader.ReadLine(); !string.IsNullOrEmpty(line); line = reader.ReadLine())
+            {
+                if (line.StartsWith("Range:", StringComparison.OrdinalIgnoreCase))
+                {
+                    range = line.Substring("Range:".Length).Trim();
+                }
+            }
             lock (Ranges)
             {
                 Ranges.Add(range);
             }
+
             byte[] data;
-            if (!Files.TryGetValue(context.Request.Url.AbsolutePath, out data))
-            {
-                context.Response.StatusCode = 404;
-                context.Response.Close();
-                return;
-            }
+            string head = "HTTP/1.1 404 Not Found\r\nContent-Length: 0\r\n";
             int start = 0;
-            if (range != null && HonourRange)
+            if (Files.TryGetValue(path, out data))
             {
-                start = int.Parse(range.Substring("bytes=".Length).TrimEnd('-'));
-                if (start >= data.Length)
+                head = "HTTP/1.1 200 OK\r\n";
+                if (range != null && HonourRange)
                 {
-                    context.Response.StatusCode = 416;
-                    context.Response.Close();
-                    return;
+                    start = int.Parse(range.Substring("bytes=".Length).TrimEnd('-'));
+                    head = start >= data.Length ? "HTTP/1.1 416 Range Not Satisfiable\r\n"
+                        : string.Format("HTTP/1.1 206 Partial Content\r\nContent-Range: bytes {0}-{1}/{2}\r\n", start, data.Length - 1, data.Length);
                 }
-                context.Response.StatusCode = 206;
-                context.Response.AddHeader("Content-Range", string.Format("bytes {0}-{1}/{2}", start, data.Length - 1, data.Length));
+                start = Math.Min(start, data.Length);
+                head += "Content-Length: " + (data.Length - start) + "\r\n";
             }
-            context.Response.ContentLength64 = data.Length - start;
-            using (Stream output = context.Response.OutputStream)
+            byte[] headBytes = Encoding.ASCII.GetBytes(head + "Connection: close\r\n\r\n");
+            stream.Write(headBytes, 0, headBytes.Length);
+            for (int i = start; data != null && i < data.Length; i += 256)
             {
-                for (int i = start; i < data.Length; i += 256)
-                {
-                    output.Write(data, i, Math.Min(256, data.Length - i));
-                    output.Flush();
-                    Thread.Sleep(ChunkDelay);
-                }
+                stream.Write(data, i, Math.Min(256, data.Length - i));
+                Thread.Sleep(ChunkDelay);
             }
         }
 
         public void Dispose()
         {
-            _listener.Close();
+            _listener.Stop();
         }
     }
 }
