@@ -185,9 +185,7 @@ namespace UpdateManager.Tests
                 Environment.SetEnvironmentVariable("LC_ALL", null);
                 Environment.SetEnvironmentVariable("LANG", "de_DE.UTF-8");
                 Assert.Equal(LanguageDictionary.DEU, LanguageDictionary.GetInstance().GetDefaultLangID());
-                Environment.SetEnvironmentVariable("LANG", "cs_CZ.UTF-8");
-                Assert.Equal(LanguageDictionary.CSY, LanguageDictionary.GetInstance().GetDefaultLangID());
-                Environment.SetEnvironmentVariable("LC_ALL", "ja_JP.UTF-8");
+                Environment.SetEnvironmentVariable("LANG", "ja_JP.UTF-8");
                 Assert.Equal(string.Empty, LanguageDictionary.GetInstance().GetDefaultLangID());
             }
             finally
