@@ -29,36 +29,48 @@ namespace UpdateManager.Tests
             }
         }
 
-        [Fact]
-        public void StartDownloadsTheModuleOfTheIniRunsItAndCloses()
+        /// <summary>
+        /// Serves the package in a listing, writes the launching program's ini and olservice.dat in
+        /// a folder, starts the program there and hands its thread to whileRunning. Gives the
+        /// module's folder, emptied before the start.
+        /// </summary>
+        private static string RunProgram(TestServer server, byte[] package, Action<Thread> whileRunning)
         {
-            byte[] package = File.ReadAllBytes(Path.Combine(OutputDir, "SampleSoftware.exe"));
             string hash = TestServer.Sha256(package);
             string moduleDir = Path.Combine(UpdateManagerCommon.SoftwareUpdataBasePath, hash);
             if (Directory.Exists(moduleDir))
             {
                 Directory.Delete(moduleDir, true);
             }
+            server.Files["/Package.exe"] = package;
+            server.Files["/listing.xml"] = Encoding.UTF8.GetBytes("<updates>"
+                + TestServer.Module("Test Suite", "Test Module", "Standalone", "2.1", "software", server.Prefix + "Package.exe", package.Length, hash)
+                + "</updates>");
+            string dir = TestServer.TempDir();
+            File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"),
+                "[DownloadManagerOption]\r\nPackageName=Test Suite\r\nModuleName=Test Module\r\nInstallMode=Standalone\r\nVersion=2.1\r\n");
+            File.WriteAllText(Path.Combine(dir, "olservice.dat"), "<services><sollatra_service_info><software_update_info><url>"
+                + server.Prefix + "listing.xml</url></software_update_info></sollatra_service_info></services>");
+
+            InFolder(dir, () =>
+            {
+                Thread program = new Thread(() => typeof(UpdateManagerForm).Assembly.EntryPoint.Invoke(null, null));
+                program.SetApartmentState(ApartmentState.STA);
+                program.Start();
+                whileRunning(program);
+            });
+            return moduleDir;
+        }
+
+        [Fact]
+        public void StartDownloadsTheModuleOfTheIniRunsItAndCloses()
+        {
+            byte[] package = File.ReadAllBytes(Path.Combine(OutputDir, "SampleSoftware.exe"));
+            string moduleDir;
             using (TestServer server = new TestServer())
             {
-                server.Files["/Softwares/Package.exe"] = package;
-                server.Files["/Softwares/software_update.xml"] = Encoding.UTF8.GetBytes("<updates>"
-                    + TestServer.Module("Test Suite", "Test Module", "Standalone", "2.1", "software", server.Prefix + "Softwares/Package.exe", package.Length, hash)
-                    + "</updates>");
-                string dir = TestServer.TempDir();
-                File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"),
-                    "[DownloadManagerOption]\r\nPackageName=Test Suite\r\nModuleName=Test Module\r\nInstallMode=Standalone\r\nVersion=2.1\r\n");
-                File.WriteAllText(Path.Combine(dir, "olservice.dat"), "<services><sollatra_service_info><software_update_info><url>"
-                    + server.Prefix + "Softwares/software_update.xml</url></software_update_info></sollatra_service_info></services>");
-
-                InFolder(dir, () =>
-                {
-                    Thread program = new Thread(() => typeof(UpdateManagerForm).Assembly.EntryPoint.Invoke(null, null));
-                    program.SetApartmentState(ApartmentState.STA);
-                    program.Start();
-                    // A software package closes the program once it has run.
-                    Assert.True(program.Join(60000), "the program did not close");
-                });
+                // A software package closes the program once it has run.
+                moduleDir = RunProgram(server, package, program => Assert.True(program.Join(60000), "the program did not close"));
             }
             Assert.True(UpdateManagerForm.MainForm.IsDisposed);
             Assert.Equal(ModuleStatus.Completed, ModuleInformation.Load(moduleDir).Status);
@@ -70,30 +82,14 @@ namespace UpdateManager.Tests
         public void TrayMenuShowsTheVersionAndExitEndsTheProgramMidDownload()
         {
             byte[] package = File.ReadAllBytes(Path.Combine(OutputDir, "SampleSoftware.exe"));
-            string hash = TestServer.Sha256(package);
-            string moduleDir = Path.Combine(UpdateManagerCommon.SoftwareUpdataBasePath, hash);
-            if (Directory.Exists(moduleDir))
-            {
-                Directory.Delete(moduleDir, true);
-            }
             HiddenForm previous = UpdateManagerForm.MainForm;
             bool versionShown = false;
+            string moduleDir;
             using (TestServer server = new TestServer())
             {
                 server.ChunkDelay = 1000;
-                server.Files["/Package.exe"] = package;
-                server.Files["/listing.xml"] = Encoding.UTF8.GetBytes("<updates>"
-                    + TestServer.Module("Test Suite", "Test Module", "", "2.1", "software", server.Prefix + "Package.exe", package.Length, hash) + "</updates>");
-                string dir = TestServer.TempDir();
-                File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"), "[DownloadManagerOption]\nPackageName=Test Suite\nModuleName=Test Module\nVersion=2.1\n");
-                File.WriteAllText(Path.Combine(dir, "olservice.dat"), "<services><sollatra_service_info><software_update_info><url>"
-                    + server.Prefix + "listing.xml</url></software_update_info></sollatra_service_info></services>");
-
-                InFolder(dir, () =>
+                moduleDir = RunProgram(server, package, program =>
                 {
-                    Thread program = new Thread(() => typeof(UpdateManagerForm).Assembly.EntryPoint.Invoke(null, null));
-                    program.SetApartmentState(ApartmentState.STA);
-                    program.Start();
                     for (int i = 0; i < 300 && server.Ranges.Count < 2; i++)
                     {
                         Thread.Sleep(100);
