@@ -42,37 +42,27 @@ class Handler(BaseHTTPRequestHandler):
         self.send_header("Content-Length", "0")
         self.end_headers()
 
-    def do_HEAD(self):
-        self.serve(False)
-
     def do_GET(self):
-        self.serve(True)
-
-    def serve(self, with_body):
         full = self.resolve()
         if full is None:
             return self.send_empty(404)
         total = os.path.getsize(full)
-        start, end, code = 0, total - 1, 200
-        m = re.fullmatch(r"\s*bytes=(\d+)-(\d*)\s*", self.headers.get("Range", ""))
-        if m and not (m.group(2) and int(m.group(2)) < int(m.group(1))):  # "bytes=5-3" is ignored
+        start, code = 0, 200
+        m = re.fullmatch(r"\s*bytes=(\d+)-\s*", self.headers.get("Range", ""))
+        if m:
             start = int(m.group(1))
-            if m.group(2):
-                end = min(int(m.group(2)), total - 1)
             if start >= total:
                 return self.send_empty(416, [("Content-Range", "bytes */%d" % total)])
             code = 206
-        length = end - start + 1
+        length = total - start
         self.send_response(code)
         ctype = "application/xml" if full.lower().endswith(".xml") else "application/octet-stream"
         self.send_header("Content-Type", ctype)
         self.send_header("Content-Length", str(length))
         self.send_header("Accept-Ranges", "bytes")
         if code == 206:
-            self.send_header("Content-Range", "bytes %d-%d/%d" % (start, end, total))
+            self.send_header("Content-Range", "bytes %d-%d/%d" % (start, total - 1, total))
         self.end_headers()
-        if not with_body:
-            return
         try:
             with open(full, "rb") as f:
                 f.seek(start)

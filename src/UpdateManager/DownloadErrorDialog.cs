@@ -8,7 +8,7 @@ namespace UpdateManager
     /// <summary>
     /// ダウンロードエラーダイアログ
     /// </summary>
-    public class DownloadErrorDialog : Form
+    public class DownloadErrorDialog : UpdateManagerForm
     {
         private Label lblMessage;
         private Button btnOK;
@@ -41,7 +41,7 @@ namespace UpdateManager
                     break;
             }
 
-            this.Text = ManagerMode.Title;
+            this.Text = Title;
             this.lblMessage.Text = Glossary.GetString(messageId);
             this.btnOK.Text = Glossary.GetString(20001);
         }

@@ -26,23 +26,30 @@ namespace UpdateManager
             _context = SynchronizationContext.Current ?? new SynchronizationContext();
             _watcher = new FileSystemWatcher(Path.GetTempPath(), NOTIFICATION_FILE_NAME);
             _watcher.NotifyFilter = NotifyFilters.FileName | NotifyFilters.LastWrite;
-            _watcher.Created += Watcher_Notified;
-            _watcher.Changed += Watcher_Notified;
+            _watcher.Created += new FileSystemEventHandler(Watcher_Notified);
+            _watcher.Changed += new FileSystemEventHandler(Watcher_Notified);
             _watcher.EnableRaisingEvents = true;
             // The receiver stops when the program's message loop ends.
-            Application.ApplicationExit += (sender, e) => _watcher.Dispose();
+            Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
+        }
+
+        private void Application_ApplicationExit(object sender, EventArgs e)
+        {
+            _watcher.Dispose();
         }
 
         private void Watcher_Notified(object sender, FileSystemEventArgs e)
         {
-            _context.Post(state =>
+            _context.Post(new SendOrPostCallback(RaiseReceiveExit), null);
+        }
+
+        private void RaiseReceiveExit(object state)
+        {
+            EventHandler handler = ReceiveExit;
+            if (handler != null)
             {
-                EventHandler handler = ReceiveExit;
-                if (handler != null)
-                {
-                    handler(this, EventArgs.Empty);
-                }
-            }, null);
+                handler(this, EventArgs.Empty);
+            }
         }
     }
 }

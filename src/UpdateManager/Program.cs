@@ -26,10 +26,14 @@ namespace UpdateManager
                 {
                     Application.Run(UpdateManagerForm.MainForm);
                 }
-                catch (ObjectDisposedException) when (UpdateManagerForm.MainForm.IsDisposed)
+                catch (ObjectDisposedException)
                 {
                     // Under Mono a main form that closes in its Load (another instance holds the
                     // server) is disposed before Run shows it.
+                    if (!UpdateManagerForm.MainForm.IsDisposed)
+                    {
+                        throw;
+                    }
                 }
             }
         }

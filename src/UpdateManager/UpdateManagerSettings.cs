@@ -9,20 +9,36 @@ namespace UpdateManager
     {
         private const string ROOT_ELEMENT = "settings";
 
+        private int _maximumRetries = 3;
+        private int _retryDelay = 5;
+        private int _requestTimeout = 30;
+
         /// <summary>
         /// 最大の試行回数
         /// </summary>
-        public int MaximumRetries { get; set; } = 3;
+        public int MaximumRetries
+        {
+            get { return _maximumRetries; }
+            set { _maximumRetries = value; }
+        }
 
         /// <summary>
         /// リトライ待ち時間(秒)
         /// </summary>
-        public int RetryDelay { get; set; } = 5;
+        public int RetryDelay
+        {
+            get { return _retryDelay; }
+            set { _retryDelay = value; }
+        }
 
         /// <summary>
         /// ダウンロードのタイムアウト時間(秒)
         /// </summary>
-        public int RequestTimeout { get; set; } = 30;
+        public int RequestTimeout
+        {
+            get { return _requestTimeout; }
+            set { _requestTimeout = value; }
+        }
 
         /// <summary>
         /// A value missing from the file keeps its current value.

@@ -8,7 +8,7 @@ namespace UpdateManager
     /// <summary>
     /// バージョン情報ダイアログ
     /// </summary>
-    public class VersionDialog : Form
+    public class VersionDialog : UpdateManagerForm
     {
         private Label lblVersion;
         private Button btnOK;
@@ -17,8 +17,8 @@ namespace UpdateManager
         {
             InitializeComponent();
 
-            this.Text = ManagerMode.Title;
-            this.lblVersion.Text = ManagerMode.Title + Environment.NewLine
+            this.Text = Title;
+            this.lblVersion.Text = Title + Environment.NewLine
                 + string.Format(Glossary.GetString(20008), typeof(VersionDialog).Assembly.GetName().Version);
             this.btnOK.Text = Glossary.GetString(20001);
         }

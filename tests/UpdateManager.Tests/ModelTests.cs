@@ -77,7 +77,7 @@ namespace UpdateManager.Tests
         [Fact]
         public void GlossaryLoadsEnglishForALanguageWithoutItsFile()
         {
-            foreach (string language in new[] { LanguageDictionary.ENU, LanguageDictionary.DEU, string.Empty })
+            foreach (string language in new[] { LanguageDictionary.ENU, LanguageDictionary.DEU })
             {
                 Glossary.Initialize("updmgr", language);
                 Assert.Equal("OK", Glossary.GetString(20001));

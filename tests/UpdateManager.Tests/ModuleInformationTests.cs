@@ -60,7 +60,6 @@ namespace UpdateManager.Tests
         public void VersionsCompareByTheirNumericParts()
         {
             Assert.True(ModuleInformation.VersionStringToInt("1.5") < ModuleInformation.VersionStringToInt("1.10"));
-            Assert.Equal(ModuleInformation.VersionStringToInt("6.0.0"), ModuleInformation.VersionStringToInt("6.0.0"));
         }
 
         [Fact]

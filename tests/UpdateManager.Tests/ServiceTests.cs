@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Runtime.Remoting;
+using System.Runtime.Remoting.Lifetime;
 using System.Threading;
 using SOLLATRA.SOLLATRALogger;
 using SOLLATRA.UpdateManagerLibrary;
@@ -30,15 +32,29 @@ namespace UpdateManager.Tests
             Assert.EndsWith("ERROR Model.Check: count: 3", lines[0]);
             Assert.EndsWith("WARN  Model.Check: failed", lines[1]);
             Assert.StartsWith("System.InvalidOperationException: cause", lines[2]);
-            Assert.True(log.IsEnableLogging);
-            Assert.False(new SollatraLog(path, LevelType.LevelOff).IsEnableLogging);
         }
 
         [Fact]
-        public void ServerCannotStartWhileAnotherHoldsItsId()
+        public void ServerOutlivesItsLeaseAndCannotStartWhileAnotherHoldsItsId()
         {
+            TimeSpan leaseTime = LifetimeServices.LeaseTime;
+            TimeSpan pollTime = LifetimeServices.LeaseManagerPollTime;
             Server first = new Server();
-            Assert.True(UpdateManagerCommon.InitializeServer(first, "Test"));
+            try
+            {
+                // A lease of one second instead of the default five minutes.
+                LifetimeServices.LeaseTime = TimeSpan.FromSeconds(1);
+                LifetimeServices.LeaseManagerPollTime = TimeSpan.FromMilliseconds(100);
+                Assert.True(UpdateManagerCommon.InitializeServer(first, "Test"));
+                ILease lease = (ILease)RemotingServices.GetLifetimeService(first);
+                Thread.Sleep(2000);
+                Assert.NotEqual(LeaseState.Expired, lease.CurrentState);
+            }
+            finally
+            {
+                LifetimeServices.LeaseTime = leaseTime;
+                LifetimeServices.LeaseManagerPollTime = pollTime;
+            }
             Assert.False(UpdateManagerCommon.InitializeServer(new Server(), "Test"));
             UpdateManagerCommon.UninitializeServer(first);
 

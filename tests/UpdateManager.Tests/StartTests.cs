@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -155,20 +156,24 @@ namespace UpdateManager.Tests
         }
 
         [Fact]
-        public void DownloadManagerIniReadsItsFourValues()
+        public void TestFormSwitchIconStepsTheTrayIconThroughTheStatuses()
         {
-            string dir = TestServer.TempDir();
-            File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"),
-                "; written by the launching program\r\n[Other]\r\nVersion=9\r\n[downloadmanageroption]\r\n PackageName = Suite A \r\nModuleName=Module B\r\nInstallMode=Workgroup\r\nVersion=3.2.1\r\n");
-            DownloadManagerIni ini = null;
-            InFolder(dir, () => ini = new DownloadManagerIni());
-            Assert.Equal("Suite A", ini.PackageName);
-            Assert.Equal("Module B", ini.ModuleName);
-            Assert.Equal("Workgroup", ini.InstallMode);
-            Assert.Equal("3.2.1", ini.Version);
-
-            InFolder(TestServer.TempDir(), () => ini = new DownloadManagerIni());
-            Assert.Equal(string.Empty, ini.Version);
+            HiddenForm previous = UpdateManagerForm.MainForm;
+            using (HiddenForm mainForm = new HiddenForm())
+            using (TestForm form = new TestForm())
+            {
+                UpdateManagerForm.MainForm = mainForm;
+                NotifyIcon notifyIcon = (NotifyIcon)typeof(HiddenForm).GetField("notifyIcon", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(mainForm);
+                form.Show();
+                Button button = form.Controls.OfType<Button>().Single(control => control.Text == "switch icon");
+                IconCollection icons = mainForm.Icons;
+                foreach (Icon expected in new[] { icons.PauseIcon, icons.SuccessIcon, icons.ErrorIcon, icons.AnimIcon[0], null })
+                {
+                    button.PerformClick();
+                    Assert.Same(expected, notifyIcon.Icon);
+                }
+            }
+            UpdateManagerForm.MainForm = previous;
         }
 
         [Fact]

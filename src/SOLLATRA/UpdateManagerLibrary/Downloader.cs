@@ -18,6 +18,8 @@ namespace SOLLATRA.UpdateManagerLibrary
         private WebRequest _request;
         private volatile bool _canceled;
         private readonly ManualResetEvent _cancelEvent = new ManualResetEvent(false);
+        private int _requestTimeout = 100000;
+        private int _readWriteTimeout = 300000;
 
         public string URI { get; set; }
         public string Path { get; set; }
@@ -26,8 +28,17 @@ namespace SOLLATRA.UpdateManagerLibrary
         /// <summary>
         /// タイムアウト時間(ms)
         /// </summary>
-        public int RequestTimeout { get; set; } = 100000;
-        public int ReadWriteTimeout { get; set; } = 300000;
+        public int RequestTimeout
+        {
+            get { return _requestTimeout; }
+            set { _requestTimeout = value; }
+        }
+
+        public int ReadWriteTimeout
+        {
+            get { return _readWriteTimeout; }
+            set { _readWriteTimeout = value; }
+        }
 
         /// <summary>
         /// Attempts after the first failed one.

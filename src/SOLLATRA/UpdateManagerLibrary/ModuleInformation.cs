@@ -26,6 +26,7 @@ namespace SOLLATRA.UpdateManagerLibrary
         private Downloader _downloader;
         private Process _process;
         private bool _disposed;
+        private string _dirPath = string.Empty;
 
         private StatusChangedEventHandler _statusChanged;
         private InProgressEventHandler _inProgress;
@@ -63,7 +64,11 @@ namespace SOLLATRA.UpdateManagerLibrary
         /// <summary>
         /// The module's folder, set when it is saved or loaded.
         /// </summary>
-        public string DirPath { get; private set; } = string.Empty;
+        public string DirPath
+        {
+            get { return _dirPath; }
+            private set { _dirPath = value; }
+        }
 
         public ulong ModuleVersion
         {
@@ -291,18 +296,24 @@ namespace SOLLATRA.UpdateManagerLibrary
                 UpdateBegin(this, requestAppPath);
             }
 
-            Process process = _process;
-            Thread waiter = new Thread(() =>
-            {
-                process.WaitForExit();
-                IsExecuting = false;
-                if (UpdateEnd != null)
-                {
-                    UpdateEnd(this, requestAppPath, process.ExitCode);
-                }
-            });
+            Thread waiter = new Thread(new ParameterizedThreadStart(WaitForUpdateEnd));
             waiter.IsBackground = true;
-            waiter.Start();
+            waiter.Start(new object[] { _process, requestAppPath });
+        }
+
+        /// <summary>
+        /// Waits for the process that was started, then raises UpdateEnd with its exit code.
+        /// </summary>
+        private void WaitForUpdateEnd(object state)
+        {
+            Process process = (Process)((object[])state)[0];
+            string requestAppPath = (string)((object[])state)[1];
+            process.WaitForExit();
+            IsExecuting = false;
+            if (UpdateEnd != null)
+            {
+                UpdateEnd(this, requestAppPath, process.ExitCode);
+            }
         }
 
         /// <summary>

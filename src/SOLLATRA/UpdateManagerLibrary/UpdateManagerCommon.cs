@@ -3,6 +3,7 @@ using System.IO;
 using System.Runtime.Remoting;
 using System.Runtime.Remoting.Channels;
 using System.Runtime.Remoting.Channels.Ipc;
+using System.Runtime.Remoting.Lifetime;
 using SOLLATRA.SOLLATRALogger;
 
 namespace SOLLATRA.UpdateManagerLibrary
@@ -21,11 +22,17 @@ namespace SOLLATRA.UpdateManagerLibrary
         private static readonly string BasePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "UpdateManager");
 
         private static IpcChannel _channel;
+        private static ClientSponsor _sponsor;
+
+        private static readonly ISollatraLog _logger = new SollatraLog(Path.Combine(BasePath, "UpdateManager.log"), LevelType.LevelInfo);
 
         /// <summary>
         /// The one logger of the program, writing to UpdateManager.log in the base folder.
         /// </summary>
-        public static ISollatraLog Logger { get; } = new SollatraLog(Path.Combine(BasePath, "UpdateManager.log"), LevelType.LevelInfo);
+        public static ISollatraLog Logger
+        {
+            get { return _logger; }
+        }
 
         /// <summary>
         /// ソフトウェアアップデートの保存先
@@ -44,8 +51,9 @@ namespace SOLLATRA.UpdateManagerLibrary
         }
 
         /// <summary>
-        /// Publishes the server over an IPC channel named after the id. False when the channel
-        /// can't be had, as when another instance holds it.
+        /// Publishes the server over an IPC channel named after the id, its lease renewed by a
+        /// sponsor for as long as it is published. False when the channel can't be had, as when
+        /// another instance holds it.
         /// </summary>
         public static bool InitializeServer(IUpdateManager server, string id)
         {
@@ -54,6 +62,8 @@ namespace SOLLATRA.UpdateManagerLibrary
                 IpcChannel channel = new IpcChannel(CHANNEL_NAME + id);
                 ChannelServices.RegisterChannel(channel, false);
                 RemotingServices.Marshal((MarshalByRefObject)server, OBJECT_URI, typeof(IUpdateManager));
+                _sponsor = new ClientSponsor();
+                _sponsor.Register((MarshalByRefObject)server);
                 _channel = channel;
                 return true;
             }
@@ -66,6 +76,12 @@ namespace SOLLATRA.UpdateManagerLibrary
 
         public static void UninitializeServer(IUpdateManager server)
         {
+            // The sponsor leaves the lease first: once disconnected, the server has no lease.
+            if (_sponsor != null)
+            {
+                _sponsor.Close();
+                _sponsor = null;
+            }
             RemotingServices.Disconnect((MarshalByRefObject)server);
             if (_channel != null)
             {
