@@ -19,6 +19,7 @@ namespace UpdateManager
 	{
 		private const int		ANIMATION_ICON_COUNT = 16;
 		private int				_animationIndex;
+		private Dictionary<Icon, Bitmap>	_statusBitmaps;
 
 		/// <summary>
 		/// 필수 디자이너 변수입니다.
@@ -45,6 +46,7 @@ namespace UpdateManager
 		public ModuleListForm()
 		{
 			_animationIndex = 0;
+			_statusBitmaps	= new Dictionary<Icon, Bitmap>();
 			InitializeComponent();
 		}
 
@@ -564,13 +566,20 @@ namespace UpdateManager
 		}
 
 		/// <summary>
-		/// The Status cell holds an Icon; it is painted as a bitmap.
+		/// The Status cell holds an Icon; it is painted as a bitmap, made once for each icon.
 		/// </summary>
 		private void gdvModuleList_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
 		{
 			if (e.Value is Icon)
 			{
-				e.Value						= ((Icon)e.Value).ToBitmap();
+				Bitmap					bitmap		= null;
+
+				if (_statusBitmaps.TryGetValue((Icon)e.Value, out bitmap) == false)
+				{
+					bitmap					= ((Icon)e.Value).ToBitmap();
+					_statusBitmaps.Add((Icon)e.Value, bitmap);
+				}
+				e.Value						= bitmap;
 			}
 		}
 
