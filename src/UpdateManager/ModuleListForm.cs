@@ -164,12 +164,13 @@ namespace UpdateManager
                 
                 // Selecting the finished or failed row raises SelectionChanged, which refreshes
                 // the buttons. It also makes this the row ExecutePackage reads through
-                // GetSelectedItem. MultiSelect is off, so this replaces the previous selection. A
-                // row that is already selected is left as is.
+                // GetSelectedItem. The selection is cleared first, so this row is the only one
+                // selected. A row that is already selected is left as is.
                 foreach(DataGridViewRow row in this.gdvModuleList.Rows)
 				{
 					if ( row.Tag.ToString().Equals(hash) && row.Selected == false )
 					{
+						this.gdvModuleList.ClearSelection();
 						row.Selected = true;
 
 						break;

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
+using System.Xml;
 using SOLLATRA.UpdateManagerLibrary;
 using Xunit;
 
@@ -151,6 +152,24 @@ namespace UpdateManager.Tests
                 ModuleInformation firmwareModule = model.GetModuleInformation(hash);
                 Assert.True(firmwareModule.IsFirmwareUpdata);
                 Assert.Equal(ModuleStatus.Completed, firmwareModule.Status);
+
+                // With another module's row selected, the finished firmware's row becomes the only
+                // one selected, the row that ExecutePackage runs.
+                XmlDocument xmlDoc = new XmlDocument();
+                xmlDoc.LoadXml("<updates>" + TestServer.Module("Suite", "Module", "", "1.0", "software", "http://h/other.exe", 1, "AB") + "</updates>");
+                ModuleInformation other = ModuleInformation.CreateList(xmlDoc, "Suite", "Module", "", true).Single();
+                HiddenForm previous = UpdateManagerForm.MainForm;
+                using (HiddenForm mainForm = new HiddenForm())
+                using (ModuleListForm list = new ModuleListForm())
+                {
+                    UpdateManagerForm.MainForm = mainForm;
+                    list.Show();
+                    list.Model_StatusChanged(other, ModuleStatus.Failed, 0, false);
+                    list.Model_StatusChanged(firmwareModule, ModuleStatus.Completed, 0, false);
+                    DataGridView grid = list.Controls.OfType<DataGridView>().Single();
+                    Assert.Equal(hash, grid.SelectedRows.Cast<DataGridViewRow>().Single().Tag);
+                }
+                UpdateManagerForm.MainForm = previous;
                 model.Delete(hash);
             }
         }
