@@ -16,7 +16,7 @@ namespace UpdateManager.Tests
     {
         private static readonly byte[] Package = Encoding.ASCII.GetBytes(string.Concat(Enumerable.Repeat("update package bytes ", 200)));
 
-        private static ModuleInformation CreateModule(string uri, string hash)
+        internal static ModuleInformation CreateModule(string uri, string hash)
         {
             XmlDocument xmlDoc = new XmlDocument();
             xmlDoc.LoadXml("<updates>" + TestServer.Module("Suite", "Module", "Standalone", "1.0", "software", uri, Package.Length, hash) + "</updates>");

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
-using System.Xml;
 using SOLLATRA.UpdateManagerLibrary;
 using Xunit;
 
@@ -155,9 +154,7 @@ namespace UpdateManager.Tests
 
                 // With another module's row selected, the finished firmware's row becomes the only
                 // one selected, the row that ExecutePackage runs.
-                XmlDocument xmlDoc = new XmlDocument();
-                xmlDoc.LoadXml("<updates>" + TestServer.Module("Suite", "Module", "", "1.0", "software", "http://h/other.exe", 1, "AB") + "</updates>");
-                ModuleInformation other = ModuleInformation.CreateList(xmlDoc, "Suite", "Module", "", true).Single();
+                ModuleInformation other = ModuleInformationTests.CreateModule("http://h/other.exe", "AB");
                 HiddenForm previous = UpdateManagerForm.MainForm;
                 using (HiddenForm mainForm = new HiddenForm())
                 using (ModuleListForm list = new ModuleListForm())
