@@ -14,7 +14,7 @@ namespace UpdateManager
         private Button btnOK;
 
         /// <summary>
-        /// Success means the listing came but held no module for the version asked.
+        /// Success means the listing came but held no module of the version asked or newer.
         /// </summary>
         public DownloadErrorDialog(WebExceptionStatus webExpStatus)
         {

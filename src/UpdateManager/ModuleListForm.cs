@@ -555,12 +555,13 @@ namespace UpdateManager
 
 				// The icon is requested as a square of the cell height and centred vertically, 1
 				// pixel in from the left. For a cell height of 21 and an icon that comes back 16
-				// high, the offset is (21 - 16) / 2 = 2.
+				// high, the offset is (21 - 16) / 2 = 2. The sized copy is disposed once drawn.
 				icon						= new Icon(icon, cell.Size.Height, cell.Size.Height);
 				Rectangle			displayRect						= this.gdvModuleList.GetCellDisplayRectangle(this.ModuleName.Index, e.RowIndex, true);
 
 				e.Graphics.SetClip( displayRect );
 				e.Graphics.DrawIcon(icon, displayRect.Left + 1, displayRect.Top + (cell.Size.Height - icon.Height) / 2);
+				icon.Dispose();
 
 				e.Graphics.SetClip( originalClipBounds );
 			}

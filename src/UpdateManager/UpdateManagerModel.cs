@@ -298,6 +298,7 @@ namespace UpdateManager
                 if (reg != null)
                 {
                     isInstall = true;
+                    reg.Close();
                 }
             }
             catch (Exception)
@@ -853,7 +854,10 @@ namespace UpdateManager
             string version = string.Empty;
             if (mainExecPath.Length > 0)
             {
-                version = (string)Registry.LocalMachine.OpenSubKey(mainExecPath).GetValue(REG_VERSION);
+                using (RegistryKey reg = Registry.LocalMachine.OpenSubKey(mainExecPath))
+                {
+                    version = (string)reg.GetValue(REG_VERSION);
+                }
             }
 
             return version;
@@ -981,10 +985,9 @@ namespace UpdateManager
                         UpdateManagerCommon.Logger.Info(this.GetType().Name, "FindRemoteUpdata", "module: {0}", info.ToString());
                         // ソフトウェアは現在と同じバージョンでも良い(修正バージョンかもしれないため)
                         ulong infoVersion = info.ModuleVersion;
-                        // Only a remote entry whose version exactly equals the current version is
-                        // taken. If several entries match, the last one in the listing is
-                        // returned.
-                        if (version == infoVersion)
+                        // A remote entry whose version is the current version or newer is taken.
+                        // The newest is returned; of equal ones, the last in the listing.
+                        if (version <= infoVersion)
                         {
                             version = infoVersion;
                             foundInfo = info;
@@ -1051,7 +1054,8 @@ namespace UpdateManager
                                                      ManagerMode.Title,
                                                      MessageBoxButtons.OK,
                                                      MessageBoxIcon.Error);
-                if (info != null)
+                // An item that is in the list stays there, so it is not disposed.
+                if (info != null && GetModuleInformation(info.Hash) != info)
                 {
                     info.Dispose();
                 }

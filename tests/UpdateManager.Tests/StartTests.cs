@@ -44,8 +44,10 @@ namespace UpdateManager.Tests
                 Directory.Delete(moduleDir, true);
             }
             server.Files["/Package.exe"] = package;
+            // The ini asks for 2.1: the newer 2.2 is taken, the older 2.0 (not served) is not.
             server.Files["/listing.xml"] = Encoding.UTF8.GetBytes("<updates>"
-                + TestServer.Module("Test Suite", "Test Module", "Standalone", "2.1", "software", server.Prefix + "Package.exe", package.Length, hash)
+                + TestServer.Module("Test Suite", "Test Module", "Standalone", "2.2", "software", server.Prefix + "Package.exe", package.Length, hash)
+                + TestServer.Module("Test Suite", "Test Module", "Standalone", "2.0", "software", server.Prefix + "Old.exe", 1, "00")
                 + "</updates>");
             string dir = TestServer.TempDir();
             File.WriteAllText(Path.Combine(dir, "DownloadManager.ini"),
