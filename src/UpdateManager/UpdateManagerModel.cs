@@ -1055,7 +1055,7 @@ namespace UpdateManager
                                                      MessageBoxButtons.OK,
                                                      MessageBoxIcon.Error);
                 // An item that is in the list stays there, so it is not disposed.
-                if (info != null && GetModuleInformation(info.Hash) != info)
+                if (info != null && !_list.Contains(info))
                 {
                     info.Dispose();
                 }
