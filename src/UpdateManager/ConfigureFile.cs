@@ -54,11 +54,11 @@ namespace UpdateManager
             if (!File.Exists(path)) return;
 
             Communication objCommunication = new Communication();
-            string cipher = objCommunication.ConfigLoad(path);
+            string xmlText = objCommunication.ConfigLoad(path);
             XmlDocument xmlDoc = new XmlDocument();
             // LoadXml throws an XmlException if the loaded text is not valid XML, and that
             // exception leaves the property getter.
-            xmlDoc.LoadXml(cipher);
+            xmlDoc.LoadXml(xmlText);
 
             objConfigureInformation = new ConfigureInformation(xmlDoc);
         }

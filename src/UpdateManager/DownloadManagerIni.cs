@@ -19,7 +19,7 @@ namespace UpdateManager
         /// </summary>
         private const string PROPERTYNAME_PACKAGE_NAME = "PackageName";
         private const string PROPERTYNAME_MODULE_NAME = "ModuleName";
-        private const string PROPERTYNAME_INSTALL_MODULE = "InstallMode";
+        private const string PROPERTYNAME_INSTALL_MODE = "InstallMode";
         private const string PROPERTYNAME_VERSION = "Version";
 
         /// <summary>
@@ -107,7 +107,7 @@ namespace UpdateManager
             // Initialize is public, so calling it again re-reads all four values from the file.
             this.PackageName = GetIniFileValue(PROPERTYNAME_PACKAGE_NAME);
             this.ModuleName = GetIniFileValue(PROPERTYNAME_MODULE_NAME);
-            this.InstallMode = GetIniFileValue(PROPERTYNAME_INSTALL_MODULE);
+            this.InstallMode = GetIniFileValue(PROPERTYNAME_INSTALL_MODE);
             this.Version = GetIniFileValue(PROPERTYNAME_VERSION);
         }
     }

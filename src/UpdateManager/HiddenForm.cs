@@ -16,7 +16,7 @@ namespace UpdateManager
         /// <summary>
         /// クリティカルスクリーンのカウンタ
         /// </summary>
-        private int _cliticalScreen = 0;
+        private int _criticalScreen = 0;
 
         /// <summary>
         /// アニメーションアイコンのインデックス
@@ -99,7 +99,7 @@ namespace UpdateManager
             exitToolStripMenuItem.Text = Glossary.GetString(20005);
 
             // モデルイベント登録
-            Model.DownloadNothing += new DownloadNothingEventHandler(Model_DownloadNoting);
+            Model.DownloadNothing += new DownloadNothingEventHandler(Model_DownloadNothing);
             // Handlers are attached before the server starts and before Restore and CheckUpdate
             // run, so any event those calls raise reaches this form.
             Model.ModuleDeleted += new ModuleDeletedEventHandler(Model_ModuleDeleted);
@@ -165,7 +165,7 @@ namespace UpdateManager
         {
             // Auto close needs no critical screen open and Model.HasUpdata false. Both are checked
             // again at the moment of each close.
-            get { return _cliticalScreen == 0 && !Model.HasUpdata; }
+            get { return _criticalScreen == 0 && !Model.HasUpdata; }
         }
 
         /// <summary>
@@ -175,7 +175,7 @@ namespace UpdateManager
         {
             // Remote commands are refused while a dialog counted by the critical screen is open or
             // a download is running.
-            get { return _cliticalScreen == 0 && !Model.IsDownloading; }
+            get { return _criticalScreen == 0 && !Model.IsDownloading; }
         }
 
         /// <summary>
@@ -200,11 +200,11 @@ namespace UpdateManager
         /// <summary>
         /// クリティカルスクリーンに入る
         /// </summary>
-        private void EnterCliticalScreen()
+        private void EnterCriticalScreen()
         {
             // Interlocked keeps the counter consistent, since handlers such as Model_DownloadError
             // do not marshal and may run on the raising thread.
-            System.Threading.Interlocked.Increment(ref _cliticalScreen);
+            System.Threading.Interlocked.Increment(ref _criticalScreen);
         }
 
         /// <summary>
@@ -212,17 +212,17 @@ namespace UpdateManager
         /// </summary>
         private void LeaveCriticalScreen()
         {
-            System.Threading.Interlocked.Decrement(ref _cliticalScreen);
+            System.Threading.Interlocked.Decrement(ref _criticalScreen);
         }
 
         /// <summary>
         /// モデルイベント：ダウンロード不要
         /// </summary>
-        private void Model_DownloadNoting(bool isSoftware, bool autoCheck)
+        private void Model_DownloadNothing(bool isSoftware, bool autoCheck)
         {
             try
             {
-                EnterCliticalScreen();
+                EnterCriticalScreen();
             }
             finally
             {
@@ -258,7 +258,7 @@ namespace UpdateManager
                 // The counter stays raised while the modal dialog is open, so the exit receiver
                 // and auto close cannot close the form under it. The finally block always lowers
                 // it again, even if the dialog throws.
-                EnterCliticalScreen();
+                EnterCriticalScreen();
 
                 // 自動チェックでない場合はエラーを表示する
                 if (!autoCheck)
@@ -726,7 +726,7 @@ namespace UpdateManager
         private void exitReceiver_ReceiveExit(object sender, EventArgs e)
         {
             // When a critical screen is open, the notification is ignored, not deferred.
-            if (_cliticalScreen == 0)
+            if (_criticalScreen == 0)
             {
                 Close();
             }

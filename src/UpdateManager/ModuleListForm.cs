@@ -98,7 +98,7 @@ namespace UpdateManager
 			// user confirms with OK.
 			using (OptionDialog dlg = new OptionDialog())
 			{
-				dlg.MaximumRetries					= Model.MaximumResties;
+				dlg.MaximumRetries					= Model.MaximumRetries;
 				dlg.RetryDelay						= Model.RetryDelay;
 				dlg.RequestTimeout					= Model.RequestTimeout;
 				
@@ -209,15 +209,15 @@ namespace UpdateManager
 		public void Update(ModuleInformation info)
 		{
 			DataGridViewRow				row;
-			bool						newRow;
+			bool						found;
 
-			newRow			= GetRow(info.Hash, out row);
+			found			= GetRow(info.Hash, out row);
 
 			SetRow(row, info);
 
 			// GetRow returns true when the row already exists, so only a freshly created row is
 			// added.
-			if ( !newRow )
+			if ( !found )
 			{
 				gdvModuleList.Rows.Add(row);
 			}
@@ -233,10 +233,10 @@ namespace UpdateManager
 		/// <returns></returns>
 		private bool GetRow(string hash, out DataGridViewRow row)
 		{
-			// Despite the variable name, this returns true when a row tagged with this hash
-			// already exists. Otherwise row is a new, detached row with cells for this grid and
-			// the hash as Tag, and the caller decides whether to add it.
-			bool			newRow			= false;
+			// Returns true when a row tagged with this hash already exists. Otherwise row is a
+			// new, detached row with cells for this grid and the hash as Tag, and the caller
+			// decides whether to add it.
+			bool			found			= false;
 			row				= null;
 			
 			foreach(DataGridViewRow item in this.gdvModuleList.Rows)
@@ -246,7 +246,7 @@ namespace UpdateManager
 					if (item.Tag.ToString().Equals(hash))
 					{
 						row				= item;
-						newRow			= true;
+						found			= true;
 						break;
 					}
 				}
@@ -259,7 +259,7 @@ namespace UpdateManager
 				row.Tag				= hash;
 			}
 
-			return newRow;
+			return found;
 		}
 
 		/// <summary>

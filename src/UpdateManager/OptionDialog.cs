@@ -92,7 +92,7 @@ namespace UpdateManager
 		/// This is the shared Leave handler for all three fields. It rewrites the shown text from
 		/// Value, so the box shows what the getters return.
 		/// </summary>
-		private void numMaximumRetries_Leave(object sender, System.EventArgs e)
+		private void numericField_Leave(object sender, System.EventArgs e)
 		{
 			if (sender is NumericUpDown)
 			{
@@ -170,7 +170,7 @@ namespace UpdateManager
             this.numRequestTimeout.Name = "numRequestTimeout";
             this.numRequestTimeout.Size = new System.Drawing.Size(56, 19);
             this.numRequestTimeout.TabIndex = 6;
-            this.numRequestTimeout.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
+            this.numRequestTimeout.Leave += new System.EventHandler(this.numericField_Leave);
             // 
             // numRetryDelay
             // 
@@ -183,7 +183,7 @@ namespace UpdateManager
             this.numRetryDelay.Name = "numRetryDelay";
             this.numRetryDelay.Size = new System.Drawing.Size(56, 19);
             this.numRetryDelay.TabIndex = 3;
-            this.numRetryDelay.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
+            this.numRetryDelay.Leave += new System.EventHandler(this.numericField_Leave);
             // 
             // numMaximumRetries
             // 
@@ -196,7 +196,7 @@ namespace UpdateManager
             this.numMaximumRetries.Name = "numMaximumRetries";
             this.numMaximumRetries.Size = new System.Drawing.Size(56, 19);
             this.numMaximumRetries.TabIndex = 1;
-            this.numMaximumRetries.Leave += new System.EventHandler(this.numMaximumRetries_Leave);
+            this.numMaximumRetries.Leave += new System.EventHandler(this.numericField_Leave);
             // 
             // lblRequestTimeout
             // 

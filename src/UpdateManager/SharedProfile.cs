@@ -7,7 +7,7 @@ namespace UpdateManager
     /// </summary>
     internal class SharedProfile
     {
-        private const string DEFAULT_LANGAGE = LanguageDictionary.ENU;
+        private const string DEFAULT_LANGUAGE = LanguageDictionary.ENU;
         private const Proxy DEFAULT_PROXY_VALUE = Proxy.InternatExplorer;
 
         string _path = string.Empty;

@@ -11,49 +11,49 @@ namespace UpdateManager
 
         private void InitializeComponent()
         {
-            this.button1 = new System.Windows.Forms.Button();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button3 = new System.Windows.Forms.Button();
+            this.btnFirmwareUpdateCheck = new System.Windows.Forms.Button();
+            this.btnSoftwareUpdateCheck = new System.Windows.Forms.Button();
+            this.btnSwitchIcon = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
-            // button1
+            // btnFirmwareUpdateCheck
             // 
-            this.button1.Location = new System.Drawing.Point(12, 12);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(158, 23);
-            this.button1.TabIndex = 0;
-            this.button1.Text = "firmware update check";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.btnFirmwareUpdateCheck.Location = new System.Drawing.Point(12, 12);
+            this.btnFirmwareUpdateCheck.Name = "btnFirmwareUpdateCheck";
+            this.btnFirmwareUpdateCheck.Size = new System.Drawing.Size(158, 23);
+            this.btnFirmwareUpdateCheck.TabIndex = 0;
+            this.btnFirmwareUpdateCheck.Text = "firmware update check";
+            this.btnFirmwareUpdateCheck.UseVisualStyleBackColor = true;
+            this.btnFirmwareUpdateCheck.Click += new System.EventHandler(this.btnFirmwareUpdateCheck_Click);
             // 
-            // button2
+            // btnSoftwareUpdateCheck
             // 
-            this.button2.Location = new System.Drawing.Point(12, 41);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(158, 23);
-            this.button2.TabIndex = 1;
-            this.button2.Text = "software update check";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.btnSoftwareUpdateCheck.Location = new System.Drawing.Point(12, 41);
+            this.btnSoftwareUpdateCheck.Name = "btnSoftwareUpdateCheck";
+            this.btnSoftwareUpdateCheck.Size = new System.Drawing.Size(158, 23);
+            this.btnSoftwareUpdateCheck.TabIndex = 1;
+            this.btnSoftwareUpdateCheck.Text = "software update check";
+            this.btnSoftwareUpdateCheck.UseVisualStyleBackColor = true;
+            this.btnSoftwareUpdateCheck.Click += new System.EventHandler(this.btnSoftwareUpdateCheck_Click);
             // 
-            // button3
+            // btnSwitchIcon
             // 
-            this.button3.Location = new System.Drawing.Point(12, 70);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(158, 23);
-            this.button3.TabIndex = 2;
-            this.button3.Text = "switch icon";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.btnSwitchIcon.Location = new System.Drawing.Point(12, 70);
+            this.btnSwitchIcon.Name = "btnSwitchIcon";
+            this.btnSwitchIcon.Size = new System.Drawing.Size(158, 23);
+            this.btnSwitchIcon.TabIndex = 2;
+            this.btnSwitchIcon.Text = "switch icon";
+            this.btnSwitchIcon.UseVisualStyleBackColor = true;
+            this.btnSwitchIcon.Click += new System.EventHandler(this.btnSwitchIcon_Click);
             // 
             // TestForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 12F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(292, 266);
-            this.Controls.Add(this.button3);
-            this.Controls.Add(this.button2);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.btnSwitchIcon);
+            this.Controls.Add(this.btnSoftwareUpdateCheck);
+            this.Controls.Add(this.btnFirmwareUpdateCheck);
             this.Name = "TestForm";
             this.Text = "TestForm";
             this.Load += new System.EventHandler(this.TestForm_Load);
@@ -62,8 +62,8 @@ namespace UpdateManager
 
         #endregion
 
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
-        private System.Windows.Forms.Button button3;
+        private System.Windows.Forms.Button btnFirmwareUpdateCheck;
+        private System.Windows.Forms.Button btnSoftwareUpdateCheck;
+        private System.Windows.Forms.Button btnSwitchIcon;
     }
 }

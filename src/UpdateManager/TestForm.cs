@@ -29,7 +29,7 @@ namespace UpdateManager
         /// <summary>
         /// 「firmware update check」
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void btnFirmwareUpdateCheck_Click(object sender, EventArgs e)
         {
             // With autoCheck false, download errors from this check are shown in a dialog.
             Model.CheckUpdate("DS-5000", "firmware", "", "1.5", "http://updates.example/Firmwares/firmware_update.xml", true, false);
@@ -38,7 +38,7 @@ namespace UpdateManager
         /// <summary>
         /// 「software update check」
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void btnSoftwareUpdateCheck_Click(object sender, EventArgs e)
         {
             Model.CheckUpdate("Dictation Management System R6", "ODMS R6 DM/TM", "Standalone", "6.0.0", "http://updates.example/Softwares/software_update.xml", true, false);
         }
@@ -46,7 +46,7 @@ namespace UpdateManager
         /// <summary>
         /// 「switch icon」
         /// </summary>
-        private void button3_Click(object sender, EventArgs e)
+        private void btnSwitchIcon_Click(object sender, EventArgs e)
         {
             // Each click moves to the next state: None, Suspended, Completed, Failed, Downloading,
             // then back to None. This exercises every icon branch of SetIconStatus.

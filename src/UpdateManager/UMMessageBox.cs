@@ -7,7 +7,7 @@ namespace UpdateManager
     #region UI event handlers
 
     // Download Confirm
-    public delegate Boolean DownloadConfimEventHandler(ModuleInformation info, string language, string descriptionFilePath,
+    public delegate Boolean DownloadConfirmEventHandler(ModuleInformation info, string language, string descriptionFilePath,
                                                    string styleSheetFilePath);
 
     // No information or new package

@@ -32,8 +32,8 @@ namespace UpdateManager
         /// <summary>レジストリ名</summary>
         private const string REG_VERSION = "Version";
         private const string REG_CONFIG_MANAGEMENT_MODE = "ConfigManagementMode";
-        private const string APPLICATION_DATA_FOLER_PATH = @"Minoza\ODMSR8\DMTM";
-        private const string APPLICATION_DATA_FOLER_PATH_STD = @"Minoza\SOLLATRAPlayerStandard";
+        private const string APPLICATION_DATA_FOLDER_PATH = @"Minoza\ODMSR8\DMTM";
+        private const string APPLICATION_DATA_FOLDER_PATH_STD = @"Minoza\SOLLATRAPlayerStandard";
         /// <summary>拡張子</summary>
         private const string USER_PROFILE_EXT = ".xml";
 
@@ -51,7 +51,7 @@ namespace UpdateManager
         /// <summary>設定ファイル名</summary>
         private const string SETTINGS_FILE_NAME = "settings.xml";
 
-        private SharedProfile _shaedProfile = new SharedProfile();          //共有プロファイル情報
+        private SharedProfile _sharedProfile = new SharedProfile();          //共有プロファイル情報
         private string _installPath = string.Empty;                         //インストールパス
         private string _language = string.Empty;                            //言語設定
         private IWebProxy _proxy;                                           //プロキシ設定（対象ならProxy、対象外ならｎｕｌｌ）
@@ -141,7 +141,7 @@ namespace UpdateManager
             {
                 // For the specified-proxy setting, the proxy is left as it is, which is null
                 // unless it was set earlier.
-                switch (_shaedProfile.ProxyValue)
+                switch (_sharedProfile.ProxyValue)
                 {
                     case Proxy.InternatExplorer:
                         //アプリケーションコンフィグに依存
@@ -183,7 +183,7 @@ namespace UpdateManager
         private void LoadLocalUpdataInfo()
         {
             // ソフトウェア用フォルダを取得
-            LocalLocalUpdataInfo(UpdateManagerCommon.SoftwareUpdataBasePath);
+            LoadLocalUpdataInfo(UpdateManagerCommon.SoftwareUpdataBasePath);
 
             // ファームウェア用フォルダを取得
             string path = UpdateManagerCommon.FirmwareUpdataBasePath;
@@ -193,12 +193,12 @@ namespace UpdateManager
                 // hash folders, the same as the software base folder.
                 foreach (string subDir in Directory.GetDirectories(path))
                 {
-                    LocalLocalUpdataInfo(subDir);
+                    LoadLocalUpdataInfo(subDir);
                 }
             }
         }
 
-        private void LocalLocalUpdataInfo(string path)
+        private void LoadLocalUpdataInfo(string path)
         {
             if (Directory.Exists(path))
             {
@@ -252,12 +252,12 @@ namespace UpdateManager
                     case ManagementMode.AllUserSettings:
                         // The shared profile is named after the machine; per-user profiles are
                         // named after the user.
-                        profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), APPLICATION_DATA_FOLER_PATH), Environment.MachineName + USER_PROFILE_EXT);
+                        profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), APPLICATION_DATA_FOLDER_PATH), Environment.MachineName + USER_PROFILE_EXT);
                         break;
                     case ManagementMode.IndividualSettings:
                     case ManagementMode.SCP:
                     default:
-                        profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), APPLICATION_DATA_FOLER_PATH), Environment.UserName + USER_PROFILE_EXT);
+                        profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), APPLICATION_DATA_FOLDER_PATH), Environment.UserName + USER_PROFILE_EXT);
                         break;
                 }
 
@@ -279,7 +279,7 @@ namespace UpdateManager
             string orgProfilePath = string.Empty;
             try
             {
-                profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), APPLICATION_DATA_FOLER_PATH_STD), Environment.UserName + USER_PROFILE_EXT);
+                profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), APPLICATION_DATA_FOLDER_PATH_STD), Environment.UserName + USER_PROFILE_EXT);
              }
             catch (Exception)
             {
@@ -416,7 +416,7 @@ namespace UpdateManager
         /// <summary>
         /// 最大の試行回数を取得する。
         /// </summary>
-        public int MaximumResties
+        public int MaximumRetries
         {
             get { return _settings.MaximumRetries; }
 
@@ -587,8 +587,8 @@ namespace UpdateManager
             // corrected ones.
             ModuleInformation.NormalizeList(_list);
             // コンプリートした項目を通知する。
-            ModuleStatus[] STATUS_2 = { ModuleStatus.Completed, ModuleStatus.Suspended, ModuleStatus.Failed, ModuleStatus.Downloading };
-            foreach (ModuleStatus status in STATUS_2)
+            ModuleStatus[] statusOrder = { ModuleStatus.Completed, ModuleStatus.Suspended, ModuleStatus.Failed, ModuleStatus.Downloading };
+            foreach (ModuleStatus status in statusOrder)
             {
                 foreach (ModuleInformation info in _list)
                 {

@@ -56,13 +56,13 @@ namespace UpdateManager.Tests
             using (UpdateManagerModel model = new UpdateManagerModel())
             {
                 model.Initialize();
-                original = new[] { model.MaximumResties, model.RetryDelay, model.RequestTimeout };
+                original = new[] { model.MaximumRetries, model.RetryDelay, model.RequestTimeout };
                 model.SetOptions(7, 2, 9);
             }
             using (UpdateManagerModel model = new UpdateManagerModel())
             {
                 model.Initialize();
-                Assert.Equal(new[] { 7, 2, 9 }, new[] { model.MaximumResties, model.RetryDelay, model.RequestTimeout });
+                Assert.Equal(new[] { 7, 2, 9 }, new[] { model.MaximumRetries, model.RetryDelay, model.RequestTimeout });
                 model.SetOptions(original[0], original[1], original[2]);
             }
 
