@@ -184,7 +184,7 @@ namespace UpdateManager
             {
 
                 /// OSデフォルト言語IDを取得
-                int osDefaultLangID = (PRIMARYLANGID((int)GetSystemDefaultLangID()));
+                int osDefaultLangID = PRIMARYLANGID(GetSystemDefaultLangID());
 
                 // The primary IDs of the seven entries differ, so at most one matches. With no
                 // match, an empty string is returned.
@@ -209,7 +209,7 @@ namespace UpdateManager
         {
             // The ushort cast keeps the low 16 bits and the mask keeps the low 10 bits. For
             // example, 0x040c gives 0x00c and 0x0419 gives 0x019.
-            return ((int)((ushort)(lcid)) & 0x3ff);
+            return (ushort)lcid & 0x3ff;
         }
     }
 }

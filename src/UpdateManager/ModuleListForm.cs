@@ -340,7 +340,7 @@ namespace UpdateManager
 				else
 				{
 					//2011.10 HDP,ITVPro는 제품별 다운로드즉, '제품이름 + 다운로드' 형태로 보여준다.
-                    row.Cells[ModuleName.Index].Value = String.Format("{0}", info.PackageName + " " + Glossary.GetString(20063));
+                    row.Cells[ModuleName.Index].Value = info.PackageName + " " + Glossary.GetString(20063);
                 }
 			}
 
@@ -572,14 +572,16 @@ namespace UpdateManager
 		/// </summary>
 		private void gdvModuleList_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
 		{
-			if (e.Value is Icon)
+			Icon						icon		= e.Value as Icon;
+
+			if (icon != null)
 			{
 				Bitmap					bitmap		= null;
 
-				if (_statusBitmaps.TryGetValue((Icon)e.Value, out bitmap) == false)
+				if (_statusBitmaps.TryGetValue(icon, out bitmap) == false)
 				{
-					bitmap					= ((Icon)e.Value).ToBitmap();
-					_statusBitmaps.Add((Icon)e.Value, bitmap);
+					bitmap					= icon.ToBitmap();
+					_statusBitmaps.Add(icon, bitmap);
 				}
 				e.Value						= bitmap;
 			}

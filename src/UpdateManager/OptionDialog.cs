@@ -41,7 +41,7 @@ namespace UpdateManager
 
 			set
 			{
-				this.numMaximumRetries.Value = (decimal)value;
+				this.numMaximumRetries.Value = value;
 			}
 		}
 
@@ -54,7 +54,7 @@ namespace UpdateManager
 
 			set
 			{
-				this.numRetryDelay.Value = (decimal)value;
+				this.numRetryDelay.Value = value;
 			}
 		}
 
@@ -67,7 +67,7 @@ namespace UpdateManager
 
 			set
 			{
-				this.numRequestTimeout.Value = (decimal)value;
+				this.numRequestTimeout.Value = value;
 			}
 		}
 

@@ -240,7 +240,6 @@ namespace UpdateManager
         private string GetProfilePathPro()
         {
             string profilePath = string.Empty;
-            string orgProfilePath = string.Empty;
             try
             {
                 // If the key or value is missing, this throws and an empty path is returned. Any
@@ -276,7 +275,6 @@ namespace UpdateManager
         private string GetProfilePathStd()
         {
             string profilePath = string.Empty;
-            string orgProfilePath = string.Empty;
             try
             {
                 profilePath = System.IO.Path.Combine(System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), APPLICATION_DATA_FOLDER_PATH_STD), Environment.UserName + USER_PROFILE_EXT);
@@ -723,7 +721,7 @@ namespace UpdateManager
             {
                 UpdateManagerCommon.Logger.Info(this.GetType().Name, "Execute", "info: {0}", info.ToString());
                 //UpdataUtilにロケールIDを引き渡す
-                string checkLangID = string.IsNullOrEmpty(_language) ? "ENU" : _language;
+                string checkLangID = string.IsNullOrEmpty(_language) ? LanguageDictionary.ENU : _language;
                 LanguageInfo langInfo = LanguageDictionary.GetInstance().GetLanguageInfo(checkLangID);
                 info.ExecuteForDownloadManager(requestAppPath, sollatraRestartSwitch, langInfo.LocaleID.ToString());
             }
@@ -949,11 +947,10 @@ namespace UpdateManager
 
             try
             {
-                string tempPath = TemporaryPath;
                 Uri uri = new Uri(updateInfoUri);
                 // The temporary file takes the last segment of the listing URI as its name, inside
                 // the temporary folder.
-                xmlFileInfo = new FileInfo(Path.Combine(tempPath, Path.GetFileName(uri.AbsoluteUri)));
+                xmlFileInfo = new FileInfo(Path.Combine(TemporaryPath, Path.GetFileName(uri.AbsoluteUri)));
 
                 // Any listing left from an earlier check is removed first, so a failed download
                 // cannot be mistaken for fresh data.
